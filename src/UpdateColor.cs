@@ -1,0 +1,16 @@
+public class UpdateColor: UpdateSensor
+{
+	protected override void Init()
+	{
+		mSensorType = TopologyPartType.Color;
+		UpdateInfo updateInfo = SingletonObject<UpdateManager>.GetInst().GetUpdateInfo(mSensorType);
+		// Base Init runs only when a Color entry exists. Otherwise the path and version stay
+		// unset.
+		if (updateInfo != null)
+		{
+			mFilePath = updateInfo.FilePath;
+			mVersion = updateInfo.Version;
+			base.Init();
+		}
+	}
+}

@@ -1,0 +1,16 @@
+public class UpdateHumiture: UpdateSensor
+{
+	protected override void Init()
+	{
+		mSensorType = TopologyPartType.Humiture;
+		UpdateInfo updateInfo = SingletonObject<UpdateManager>.GetInst().GetUpdateInfo(mSensorType);
+		// Base Init runs only when a Humiture entry exists. Otherwise the path and version stay
+		// unset.
+		if (updateInfo != null)
+		{
+			mFilePath = updateInfo.FilePath;
+			mVersion = updateInfo.Version;
+			base.Init();
+		}
+	}
+}
