@@ -29,6 +29,7 @@ public class ModelMotorData
 
 	public void Reset()
 	{
+		motors.Clear();
 	}
 
 	public byte Get(int index)

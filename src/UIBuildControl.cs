@@ -376,7 +376,7 @@ public class UIBuildControl : MonoBehaviour
 
     }
 
-    IEnumerator LoadStageTex(List<string> texNames, Action callBack)
+    IEnumerator LoadStageTex(List<string> texNames, System.Action callBack)
     {
         // The caller's list is modified; "background" is appended to it.
         texNames.Add("background");

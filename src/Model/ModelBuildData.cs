@@ -116,9 +116,9 @@ namespace Model
             var nextData = GetStartStepInStage(nextStage);
             if (nextData == null)
             {
-                // Last stage: with 10 steps and the stage starting at step 7 this gives 2, one
-                // less than the steps from 7 to 9.
-                return StepCount - curData.index - 1;
+                // Last stage: with 10 steps and the stage starting at step 7 this gives 3, the
+                // steps from 7 to 9.
+                return StepCount - curData.index;
             }
             return nextData.index - curData.index;
         }

@@ -79,8 +79,8 @@ namespace Model
         }
 
         /// <summary>
-        /// Four channels need colums[4], but the guard only checks for 4 columns. A three-value
-        /// string therefore reaches colums[4] and throws.
+        /// Expects the "(r, g, b, a)" form that ColorToString writes; the four channels are in
+        /// columns 1 to 4, so a string with fewer values gives white.
         /// </summary>
         static Color StringToColor(string colorString)
         {
@@ -90,7 +90,7 @@ namespace Model
             }
             string[] colums = colorString.Split('(', ',', ')');
             //任意地方错误则返回初始值
-            if (colums.Length < 4) { return Color.white; }
+            if (colums.Length < 6) { return Color.white; }
             Color color = new Color(
                 float.Parse(colums[1]),
                 float.Parse(colums[2]),
@@ -458,7 +458,7 @@ namespace Model
             string path = GetXmlPath(data.dataType, data.name);
             System.Xml.XmlDocument ducument = CreateDocument(data);
             ducument.Save(path);
-            Game.Platform.PlatformMgr.Instance.OperateSyncFile(data.name, ResFileType.Type_playerdata, path, OperateFileType.FILE_UPLOAD);
+            Game.Platform.PlatformMgr.Instance.OperateSyncFile(data.name, ResFileType.Type_playerdata, path, OperateFileType.Operate_File_Add);
         }
 
         System.Xml.XmlDocument CreateDocument(ModelData data)

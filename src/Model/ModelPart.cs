@@ -1,8 +1,5 @@
-using Common;
-using Data;
 using Game.Platform;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 namespace Model
 {

@@ -1,5 +1,3 @@
-using Common;
-using UI;
 using UnityEngine;
 
 namespace Model

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Debuger
+{
+    public static void LogError(object message)
+    {
+        Debug.LogError(message);
+    }
+}

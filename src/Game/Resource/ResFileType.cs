@@ -1,0 +1,7 @@
+namespace Game.Resource
+{
+    public enum ResFileType
+    {
+        Type_playerdata,
+    }
+}

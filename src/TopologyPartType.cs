@@ -1,0 +1,9 @@
+public enum TopologyPartType
+{
+    Color,
+    Gravity,
+    Humiture,
+    Photoresistor,
+    Sound,
+    Ultrasonic,
+}

@@ -1,0 +1,4 @@
+public class UpdateSensor : UpdateBase
+{
+    protected TopologyPartType mSensorType;
+}
