@@ -30,7 +30,14 @@ public static class Program
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
             Console.WriteLine("> " + line);
-            Console.WriteLine(action ? ActionScene.Command(line.Trim()) : BuildScene.Command(line.Trim()));
+            try
+            {
+                Console.WriteLine(action ? ActionScene.Command(line.Trim()) : BuildScene.Command(line.Trim()));
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is OverflowException)
+            {
+                Console.WriteLine("bad command: " + e.Message);
+            }
         }
     }
 
@@ -88,8 +95,10 @@ public static class BuildScene
     /// <summary>A click reaches an active object whose collider is on, as NGUI's camera sends it.</summary>
     public static bool Click(Transform target)
     {
-        if (target == null || !target.GetComponent<BoxCollider>().enabled || target.GetComponent<UIEventListener>() == null) { return false; }
-        target.GetComponent<UIEventListener>().OnClick();
+        BoxCollider collider = target == null ? null : target.GetComponent<BoxCollider>();
+        UIEventListener listener = target == null ? null : target.GetComponent<UIEventListener>();
+        if (collider == null || !collider.enabled || listener == null) { return false; }
+        listener.OnClick();
         return true;
     }
 
