@@ -78,14 +78,7 @@ public static class BuildScene
 
     public static void Open()
     {
-        View = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("BuildView"))).transform;
-        View.Find("Bottom/StepSlider").GetComponent<UISprite>().width = 500;
-        View.Find("Bottom/StepSlider/stepBar").gameObject.SetActive(false);
-        View.Find("Left/step").gameObject.SetActive(false);
-        TweenAlpha stage = View.Find("Bottom/JuBuStep").GetComponent<TweenAlpha>();
-        stage.from = 1;
-        stage.to = 0;
-        View.Find("Right/NoticeBG/PartsControl").GetComponent<TweenRotation>().from = new Vector3(180, 0, 0);
+        View = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/UI/BuildView"))).transform;
         Control = View.gameObject.AddComponent<UIBuildControl>();
         Frames.Run(10);
     }

@@ -457,7 +457,9 @@ namespace UnityEngine
     }
 
     /// <summary>Reads the Resources folder beside the program: .txt text, .png pictures and .prefab
-    /// trees, one object a line, indented two spaces a level, as "name" or "name : Component, ...".</summary>
+    /// trees, one object a line, indented two spaces a level, as "name" or "name : Component, ...";
+    /// "!name" starts inactive, and a line "Component.field = value" one level below an object sets
+    /// that field of its component (a Vector3 written "x y z").</summary>
     public static class Resources
     {
         public static T Load<T>(string path) where T : Object => Load(path) as T;
@@ -481,8 +483,9 @@ namespace UnityEngine
             foreach (string line in lines.Where(l => l.Trim().Length > 0))
             {
                 int depth = (line.Length - line.TrimStart().Length) / 2;
+                if (line.Contains('=')) { SetField(stack[depth - 1].gameObject, line.Split('=')); continue; }
                 string[] parts = line.Trim().Split(':');
-                var go = new GameObject(parts[0].Trim(), false);
+                var go = new GameObject(parts[0].Trim().TrimStart('!'), false) { self = !parts[0].Trim().StartsWith("!") };
                 foreach (string type in parts.Skip(1).SelectMany(p => p.Split(',')))
                 {
                     Assembly stubs = typeof(Resources).Assembly;
@@ -493,6 +496,15 @@ namespace UnityEngine
                 stack.Add(go.transform);
             }
             return stack[0].gameObject;
+        }
+
+        static void SetField(GameObject go, string[] assignment)
+        {
+            string[] member = assignment[0].Trim().Split('.');
+            Component component = go.components.First(c => c.GetType().Name == member[0]);
+            FieldInfo field = component.GetType().GetField(member[1]);
+            float[] n = assignment[1].Trim().Split(' ').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            field.SetValue(component, field.FieldType == typeof(Vector3) ? new Vector3(n[0], n[1], n[2]) : Convert.ChangeType(n[0], field.FieldType));
         }
     }
 
