@@ -38,7 +38,7 @@ namespace UnityEngine
 
         static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
         {
-            if (!original) { return null; }
+            if (!original) { throw new ArgumentException("Instantiate was given a null object."); }
             if (!(original is GameObject source)) { return (Object)original.MemberwiseClone(); }
             var map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(source, map);

@@ -17,7 +17,8 @@ public class BuildScreenTests
     static string Label(string name) => BuildScene.Find(name).GetComponent<UILabel>().text;
     static bool On(string name) => BuildScene.Find(name).GetComponent<BoxCollider>().enabled;
     static float Slider => BuildScene.View.Find("Bottom/StepSlider").GetComponent<UISlider>().value;
-    static string Clip => BuildModelManager.Inst.CurView.Root.GetComponent<Animation>().clip.name;
+    static AnimationClip Played => BuildModelManager.Inst.CurView.Root.GetComponent<Animation>().clip;
+    static string Clip => Played.name;
 
     static void Click(string name)
     {
@@ -65,6 +66,12 @@ public class BuildScreenTests
         Assert.Equal("2", Label("NowStep"));
         Assert.Null(BuildScene.Find("fsNotice"));
         Assert.Equal("Group 14 Copy@1x", BuildScene.View.Find("Left/Grid").GetChild(1).GetComponent<UISprite>().spriteName);
+
+        // Steps 3 and 0 share the frames 0-20 of different clips: the frame clip must replace the arms one.
+        AnimationClip arms = Played;
+        BuildScene.Command("stage 1");
+        Assert.Equal("0-20", Clip);
+        Assert.NotSame(arms, Played);
     }
 
     [Fact]

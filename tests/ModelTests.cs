@@ -139,6 +139,7 @@ public class ModelTests
         Assert.Equal(240f, dp.CurAngle);
         Assert.Equal(30f, view.GetPartTrans("servo_1").Find("Group/DP").localEulerAngles.y);
         ServoView box = view.GetServoView(2);
+        box.RemoveShapeEffect();
         box.SetAngle(-5);
         Assert.Equal(0f, box.CurAngle);
         Assert.Equal(30f, view.GetPartTrans("servo_2").Find("Group/Box").localEulerAngles.y);
@@ -146,6 +147,20 @@ public class ModelTests
         Assert.Equal(-70f, view.GetPartTrans("servo_2").Find("Group/Box").localEulerAngles.y);
         box.ResetView();
         Assert.Equal(120f, box.CurAngle);
+    }
+
+    [Fact]
+    public void ABundleMissingAClipStillFinishesTheBuildModel()
+    {
+        string sample = Application.persistentDataPath + "/default/SampleBot";
+        string dir = TempData() + "/default/SampleBot";
+        foreach (string file in new[] { "SampleBot.xml", "anim/SB01.xml" })
+        {
+            Write(Path.Combine(dir, file), File.ReadAllText(Path.Combine(sample, file)));
+        }
+        Write(Path.Combine(dir, "clip/android/SB01.assetbundle"), "frame\narms\n");
+        Assert.NotNull(Build(ModelType.Build));
+        Assert.Contains(Program.Errors, e => e.Contains("wiring"));
     }
 
     [Fact]

@@ -112,6 +112,8 @@ namespace Model
             }
             else
             {
+                // A running tween for this servo would overwrite the angle on the next Update.
+                actionServos.RemoveAll((d) => { return d.id == id; });
                 servo.SetAngle(angle);
             }
         }

@@ -16,6 +16,7 @@ namespace Model
         private Animation anim;
 
         private string curClipName;
+        private string curAsset;
         private int curIndex;
 
         private ModelBuildData curData;
@@ -42,7 +43,7 @@ namespace Model
 
         /// <summary>
         /// The start step plays only after the clips finish loading; callback gets false if the
-        /// bundle fails to load.
+        /// bundle or one of its clips fails to load.
         /// </summary>
         public void Init(ModelBuildData data, int index = 0, System.Action<bool> callback = null)
         {
@@ -125,12 +126,12 @@ namespace Model
                 for (var i = 0; i < count; i++)
                 {
                     var clipName = clipNames[i];
-                    // One missing clip stops the loop and returns without invoking the callback,
-                    // so Init never reports either result.
+                    // One missing clip stops the loop and reports failure, as a missing bundle does.
                     var clip = bundle.Load(clipName) as AnimationClip;
                     if (clip == null)
                     {
                         Debug.LogError(string.Format("加载模型搭建动画失败：{0}", clipName));
+                        callback.SafeInvoke(false);
                         return;
                     }
                     // Clips already in the pool are replaced when the same name loads again.
@@ -162,7 +163,10 @@ namespace Model
                 // bundle is unloaded.
                 callback.SafeInvoke(assetBundle);
                 // Unload(false) keeps the loaded clips alive while releasing the bundle.
-                assetBundle.Unload(false);
+                if (assetBundle != null)
+                {
+                    assetBundle.Unload(false);
+                }
             }
         }
         #endregion
@@ -181,7 +185,7 @@ namespace Model
 
             // 不重新加载动画
             var clipName = data.start + "-" + data.end;
-            if (clipName == curClipName)
+            if (clipName == curClipName && data.asset == curAsset)
             {
                 return true;
             }
@@ -196,6 +200,7 @@ namespace Model
                 anim.clip = null;
             }
             curClipName = clipName;
+            curAsset = data.asset;
 
             // 添加当前步骤动画剪辑
             anim.AddClip(clip, curClipName, data.start, data.end);

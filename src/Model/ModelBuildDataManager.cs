@@ -62,9 +62,6 @@ namespace Model
             }
 
             buildData = new ModelBuildData();
-            // Cached before parsing, so an exception during parsing leaves a partially filled
-            // entry in the pool.
-            Pool[robotName] = buildData;
             buildData.name = robotName;
             buildData.id = robotId;
 
@@ -123,6 +120,8 @@ namespace Model
                 buildData.AddClipName(partData.asset);
             }
 
+            // Cached only once parsing succeeds, so an exception leaves no partial entry.
+            Pool[robotName] = buildData;
             return buildData;
         }
 

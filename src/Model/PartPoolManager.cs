@@ -36,6 +36,10 @@ namespace Model
             }
 
             GameObject template = Resources.Load<GameObject>("Prefab/Test4/GOPrefabs/" + key);
+            if (template == null)
+            {
+                return null;
+            }
             GameObject instance = Instantiate(template) as GameObject;
 
             if (instance == null)

@@ -145,7 +145,7 @@ namespace Model
         {
             Renderer _renderer;
 
-            if (shapeRenderers.TryGetValue(curShape, out _renderer))
+            if (curShape != null && shapeRenderers.TryGetValue(curShape, out _renderer))
             {
                 if (_renderer.material == null)
                 {
