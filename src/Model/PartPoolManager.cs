@@ -36,16 +36,12 @@ namespace Model
             }
 
             GameObject template = Resources.Load<GameObject>("Prefab/Test4/GOPrefabs/" + key);
+
             if (template == null)
             {
                 return null;
             }
             GameObject instance = Instantiate(template) as GameObject;
-
-            if (instance == null)
-            {
-                return null;
-            }
 
             // The loaded instance becomes the stored template, so the caller gets a second copy,
             // never the template itself.
