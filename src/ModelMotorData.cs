@@ -56,19 +56,18 @@ public class ModelMotorData
 	public ErrorCode EqualsIds(List<byte> ids)
 	{
 		int count = motors.Count;
-		int num = ((ids == null) ? 0 : ids.Count);
-		if (count != num)
+		int idsCount = ids == null ? 0 : ids.Count;
+		if (count != idsCount)
 		{
 			PlatformMgr.Instance.Log(MyLogType.LogTypeDebug, string.Format("电机数量不一致：本地数据:{0} 主板数据:{1}", PublicFunction.ListToString(motors), PublicFunction.ListToString(ids)));
 			return ErrorCode.Result_Motor_Num_Inconsistent;
 		}
 		// Only count and membership are checked, so the board may report the ids in any order.
-		if (num == 0)
+		if (idsCount == 0)
 		{
 			return ErrorCode.Result_OK;
 		}
-		int count2 = motors.Count;
-		for (int i = 0; i < count2; i++)
+		for (int i = 0; i < count; i++)
 		{
 			if (!ids.Contains(motors[i]))
 			{
@@ -91,10 +90,10 @@ public class ModelMotorData
 		int count = motors.Count;
 		for (int i = 0; i < count; i++)
 		{
-			byte b = motors[i];
-			if (!ids.Contains(b))
+			byte id = motors[i];
+			if (!ids.Contains(id))
 			{
-				list.Add(b);
+				list.Add(id);
 			}
 		}
 		return list;
@@ -111,10 +110,10 @@ public class ModelMotorData
 		{
 			for (int i = 0; i < ids.Count; i++)
 			{
-				byte item = ids[i];
-				if (!motors.Contains(item) && !list.Contains(item))
+				byte id = ids[i];
+				if (!motors.Contains(id) && !list.Contains(id))
 				{
-					list.Add(item);
+					list.Add(id);
 				}
 			}
 		}
@@ -122,10 +121,10 @@ public class ModelMotorData
 		{
 			for (int j = 0; j < errorIds.Count; j++)
 			{
-				byte item2 = errorIds[j];
-				if (!list.Contains(item2))
+				byte errorId = errorIds[j];
+				if (!list.Contains(errorId))
 				{
-					list.Add(item2);
+					list.Add(errorId);
 				}
 			}
 		}
