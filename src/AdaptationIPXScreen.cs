@@ -5,7 +5,7 @@ public class AdaptationIPXScreen : MonoBehaviour
     void Awake()
     {
         // Applies only above a 2.16 width-to-height ratio, and only once in Awake.
-        if ((float)Screen.width / (float)Screen.height > 2.16f)
+        if ((float)Screen.width / Screen.height > 2.16f)
         {
             UIRect rect = gameObject.GetComponent<UIRect>();
             if (rect != null)

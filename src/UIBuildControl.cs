@@ -869,27 +869,23 @@ public class UIBuildControl : MonoBehaviour
     /// </summary>
     public static UILabel FindLabel(GameObject button)
     {
-        UILabel uILabel = null;
+        UILabel label = null;
         foreach (Transform item in button.transform.GetComponentInChildren<Transform>())
         {
             if (item.name == "Label")
             {
-                uILabel = item.GetComponent<UILabel>();
+                label = item.GetComponent<UILabel>();
             }
         }
-        return uILabel;
+        return label;
     }
     public UILabel FindLabelComponent(Transform m)
     {
-        UILabel temp = null;
-        temp = m.GetComponent<UILabel>();
-        return temp;
+        return m.GetComponent<UILabel>();
     }
     public static UISprite FindSpriteComponent(Transform m)
     {
-        UISprite temp = null;
-        temp = m.GetComponent<UISprite>();
-        return temp;
+        return m.GetComponent<UISprite>();
     }
 
 }

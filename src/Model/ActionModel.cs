@@ -203,9 +203,9 @@ namespace Model
                 //限制0-1之间，超过1则停止播放。
                 percent = Mathf.Clamp01(percent);
                 //逻辑更新。
-                rota = Mathf.Lerp(fromRota, (float)targetRota, percent);
+                rota = Mathf.Lerp(fromRota, targetRota, percent);
                 //比较数值是否完成.
-                if (Mathf.Abs(rota - (float)targetRota) <= 0.01f)
+                if (Mathf.Abs(rota - targetRota) <= 0.01f)
                 {
                     rota = targetRota;
                     isPlaying = false;
