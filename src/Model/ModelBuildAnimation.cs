@@ -37,8 +37,7 @@ namespace Model
         private static string GetAnimationPath(string robotName, string robotId)
         {
             var filePath = "file:///" + ResourcesEx.GetDefaultRobotPathForName(robotName) + "/clip/{0}/" + robotId + ".assetbundle";
-            var path = string.Format(filePath, "android");
-            return path;
+            return string.Format(filePath, "android");
         }
 
         /// <summary>
@@ -224,8 +223,7 @@ namespace Model
                 return null;
             }
 
-            var step = steps[index];
-            return step;
+            return steps[index];
         }
 
         private AnimationClip GetAnimationClip(string assetName)

@@ -61,8 +61,7 @@ namespace Model
                 return StageCount;
             }
 
-            var stage = data.stage; 
-            return stage;
+            return data.stage;
         }
 
         public PartBuildData GetStepData(int stepIndex)
@@ -72,8 +71,7 @@ namespace Model
                 return null;
             }
 
-            var stepData = steps[stepIndex];
-            return stepData;
+            return steps[stepIndex];
         }
 
         public PartBuildData GetStartStepInStage(int stageIndex)

@@ -31,8 +31,7 @@ namespace Model
             {
                 Directory.CreateDirectory(directory);
             }
-            var path = directory + "/"+ xmlName + ".xml";
-            return path;
+            return directory + "/"+ xmlName + ".xml";
         }
 
         public ModelBuildData GetModelBuildData(string robotName)
@@ -148,8 +147,7 @@ namespace Model
                     var element = XmlReader.GetElement(node, partName);
                     if (element != null)
                     {
-                        var servoData = ParseServo(element);
-                        return servoData;
+                        return ParseServo(element);
                     }
                 }
 
@@ -158,8 +156,7 @@ namespace Model
                     var element = XmlReader.GetElement(node, partName);
                     if (element != null)
                     {
-                        var sensorData = ParseSensor(element);
-                        return sensorData;
+                        return ParseSensor(element);
                     }
                 }
 
@@ -168,14 +165,12 @@ namespace Model
                     var element = XmlReader.GetElement(node, partName);
                     if (element != null)
                     {
-                        var shapeData = ParseShape(element);
-                        return shapeData;
+                        return ParseShape(element);
                     }
                 }
             }
 
-            var data = new PartBuildData();
-            return data;
+            return new PartBuildData();
         }
 
         private ServoBuildData ParseServo(XmlElement element)

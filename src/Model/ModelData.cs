@@ -31,8 +31,7 @@ namespace Model
 		public PartData FindPart(string partName)
 		{
 		    // Returns the first part with that name, or null.
-		    var part = partsList.Find(data => data.name == partName);
-		    return part;
+		    return partsList.Find(data => data.name == partName);
 		}
 
         /// <summary>

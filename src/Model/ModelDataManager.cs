@@ -296,8 +296,7 @@ namespace Model
                     System.Xml.XmlElement element = XmlReader.GetElement(node, name);
                     if (element != null)
                     {
-                        MCData data = ParseMC(element);
-                        return data;
+                        return ParseMC(element);
                     }
                 }
                 else if (name == PartType.Line.ToString())
@@ -305,8 +304,7 @@ namespace Model
                     System.Xml.XmlElement element = XmlReader.GetElement(node, name);
                     if (element != null)
                     {
-                        LineData data = ParseLine(element);
-                        return data;
+                        return ParseLine(element);
                     }
                 }
                 else if (name == PartType.Sensor.ToString())
@@ -314,8 +312,7 @@ namespace Model
                     System.Xml.XmlElement element = XmlReader.GetElement(node, name);
                     if (element != null)
                     {
-                        SensorData data = ParseSensor(element);
-                        return data;
+                        return ParseSensor(element);
                     }
                 }
                 else if (name == PartType.Servo.ToString())
@@ -323,8 +320,7 @@ namespace Model
                     System.Xml.XmlElement element = XmlReader.GetElement(node, name);
                     if (element != null)
                     {
-                        ServoData data = ParseServo(element);
-                        return data;
+                        return ParseServo(element);
                     }
                 }
                 else if (name == PartType.Motor.ToString())
@@ -332,13 +328,11 @@ namespace Model
                     System.Xml.XmlElement element = XmlReader.GetElement(node, name);
                     if (element != null)
                     {
-                        MotorData data = ParseMotor(element);
-                        return data;
+                        return ParseMotor(element);
                     }
                 }
             }
-            PartData result = new PartData();
-            return result;
+            return new PartData();
         }
 
         MCData ParseMC(System.Xml.XmlElement element)
