@@ -3,7 +3,7 @@ using Model;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J5 through the example's action scene on the sample robot.</summary>
+/// <summary>The action model through the example's action scene on the sample robot.</summary>
 public class ActionModelTests
 {
     readonly ModelView view;

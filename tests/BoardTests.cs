@@ -6,7 +6,7 @@ using Model;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J7, J8 and J10: configs made from the main board, deleted, and motor ids checked.</summary>
+/// <summary>Model configs made from the main board, deleted, and motor ids checked.</summary>
 public class BoardTests
 {
     readonly string dir;

@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>J1 to J4 through the example's build scene on the sample robot.</summary>
+/// <summary>The build screen through the example's build scene on the sample robot.</summary>
 public class BuildScreenTests
 {
     public BuildScreenTests()

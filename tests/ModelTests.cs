@@ -5,7 +5,7 @@ using Model;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J6 and J9 config reading, and the J14 helpers and views the models rest on.</summary>
+/// <summary>Model and build-step config reading, and the helpers and views the models rest on.</summary>
 public class ModelTests
 {
     public ModelTests()

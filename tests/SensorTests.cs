@@ -5,7 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J11 sensor readers, J12 sensor firmware updates, J13 screen adaptation.</summary>
+/// <summary>Sensor readers, sensor firmware updates and screen adaptation.</summary>
 public class SensorTests
 {
     public SensorTests()
